@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class GameOver : MonoBehaviour {
+	public GamePlayManager gpm;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	public void OnCollisionEnter(Collision other){
+		Debug.Log ("other is: " + other.gameObject.tag);
+		// The delay lets the crash sound play before the fail panel freezes time.
+		if (other.gameObject.tag == "Player") {
+
+			gpm.crashSound.Play ();
+
+			Invoke ("LevelFail", 1.5f);
+
+		}
+	}
+
+	public void LevelFail(){
+		gpm.GameOver ();
+	}
+
+}
