@@ -322,7 +322,6 @@ public class GamePlayManager : MonoBehaviour {
 	public void LevelComplete(){
 		TsAdsManager.ShowChartboost();
 		levelCompletePanel.SetActive (true);
-		Time.timeScale = 0 ;
 		toggleRateUsPanel (true);
 		Debug.Log ("Level Complete");
 		if (!oneTimeCheck) {
@@ -330,6 +329,8 @@ public class GamePlayManager : MonoBehaviour {
 			nextLevel ();
 			Analytics.LogLevelComplete (GameConstants.activeLevel-1);
 		}
+		// After nextLevel, which sets the time scale back to 1.
+		Time.timeScale = 0 ;
 	}
 	public void saveScore(){
 	}
