@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public static class Host
 {
 	public const float FrameTime = 0.02f;
-	public static bool running = true;
+	static bool running = true;
 	static readonly List<GameObject> inside = new List<GameObject>();
 
 	public static void Main()

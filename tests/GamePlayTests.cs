@@ -202,6 +202,7 @@ public class GamePlayTests : GameTest
 		foreach (var (method, scene) in new[] { ("restartGame", "GamePlay"), ("restartGameWithAd", "GamePlay"), ("toMainMenu", "MainMenu"), ("toMainMenuWithAd", "MainMenu"), ("gotoNextLevel", "VehicleSelection") }) {
 			Run("load GamePlay", "click GamePlayManager GameOver", "click GamePlayManager " + method);
 			Assert.Equal(scene, Scene);
+			Assert.False(Find("levelFailPanel")?.activeSelf ?? false);
 		}
 	}
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using GameAnalyticsSDK;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -27,6 +28,7 @@ public abstract class GameTest : IDisposable
 		foreach (var (field, value) in constants) field.SetValue(null, value);
 		Time.timeScale = 1;
 		GameAnalytics.events.Clear();
+		Advertisement.Initialize("");
 		Console.SetOut(output);
 	}
 

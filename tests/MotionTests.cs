@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MotionTests : GameTest
@@ -36,7 +37,9 @@ public class MotionTests : GameTest
 		Run("wait 0.5");
 		Assert.True(light.enabled);
 
-		Get<MyLookAt>("arrow").target = Find("LookAtMe").transform;
+		// With the stop zone hidden, only LookAtMe names the arrow's target.
+		SceneManager.LoadScene("GamePlay");
+		Find("stopZone").SetActive(false);
 		Run("wait 0.02");
 		Assert.True(Off(Find("arrow"), Find("LookAtMe").transform.position) < 1e-4);
 	}
