@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class GameOver : MonoBehaviour {
 	public GamePlayManager gpm;
+	bool failCheck;
 	// Use this for initialization
 	void Start () {
 	
@@ -14,7 +15,10 @@ public class GameOver : MonoBehaviour {
 
 			gpm.crashSound.Play ();
 
-			Invoke ("LevelFail", 1.5f);
+			if (!failCheck) {
+				failCheck = true;
+				Invoke ("LevelFail", 1.5f);
+			}
 
 		}
 	}

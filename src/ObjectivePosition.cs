@@ -90,8 +90,8 @@ public class ObjectivePosition : MonoBehaviour {
     public void OnTriggerStay(Collider other)
     {
 		if (this.gameObject.tag == "Yield") {
-			float speed = 0;
-			if (gpm.player.GetComponent<RCCCarControllerV2>().speed > speed ) {
+			float speed = gpm.player.GetComponent<RCCCarControllerV2>().speed;
+			if (speed > maxSpeed) {
 				maxSpeed = gpm.player.GetComponent<RCCCarControllerV2>().speed;
 
 			}

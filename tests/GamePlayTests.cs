@@ -137,7 +137,7 @@ public class GamePlayTests : GameTest
 		Assert.Equal(300, Coins);
 		Assert.False(Shown("levelFailPanel"));
 
-		Run("load GamePlay", "speed 10", "enter yieldZone", "speed 40", "wait 0.5", "exit yieldZone");
+		Run("load GamePlay", "speed 10", "enter yieldZone", "speed 40", "wait 0.5", "speed 10", "wait 0.1", "exit yieldZone");
 		Assert.Equal(200, Coins);
 		Assert.Equal("Yield Sign Not Followed!", TextOf("popUpText1"));
 		Run("wait 1.1");
