@@ -92,7 +92,7 @@ public class ObjectivePosition : MonoBehaviour {
 		if (this.gameObject.tag == "Yield") {
 			float speed = gpm.player.GetComponent<RCCCarControllerV2>().speed;
 			if (speed > maxSpeed) {
-				maxSpeed = gpm.player.GetComponent<RCCCarControllerV2>().speed;
+				maxSpeed = speed;
 
 			}
 		}
