@@ -8,7 +8,7 @@ public class ObjectivePosition : MonoBehaviour {
 	float timer;
 	bool oneTimeCheck;
 	bool endCheck;
-	int hitCount;
+	int checkToReset;
 	bool stopCheck;
 	float maxSpeed = 2;
 
@@ -116,7 +116,7 @@ public class ObjectivePosition : MonoBehaviour {
             MiddleLaneCrossed();
             GameConstants.middleLaneCheck = true;
             Invoke("resetCheck", 60);
-			hitCount = 4;
+			checkToReset = 4;
         }
 
         if (this.gameObject.tag == "GameOver" && other.gameObject.tag == "Player")
@@ -132,7 +132,7 @@ public class ObjectivePosition : MonoBehaviour {
                 if (!GameConstants.trafficStopCheck)
                 {
                     stopSignCheck();
-					hitCount =5;
+					checkToReset =5;
                 }
                 stopCheck = true;
                 Invoke("resetStopCheck", 60);
@@ -199,12 +199,12 @@ public class ObjectivePosition : MonoBehaviour {
     {
         gpm.showPopUp("Right Indicator Followed", "Coins Added", false, 300);
         Invoke("resetCheck", 60);
-		hitCount = 2;
+		checkToReset = 2;
     }
 
 	public void resetCheck()
 	{
-		gpm.resetCheck(hitCount);
+		gpm.resetCheck(checkToReset);
 	}
 
     public void MiddleLaneCrossed()
