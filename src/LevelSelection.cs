@@ -132,9 +132,7 @@ public class LevelSelection : MonoBehaviour {
 	public void selectLevel(int num)
 	{
 		btnSound.Play();
-        bool result = false;
-        result = checkIfLocked(num);
-        if(result)
+        if(checkIfLocked(num))
         {
             GameConstants.activeLevel = num;
         }
